@@ -740,6 +740,8 @@ namespace MazeLibrary
             // mze[stx, sty] below only survive because this copy is written back at the end, after
             // the used flags are copied over from the array.
             start = mze[stx, sty];
+            // While the cell is on the route a loop back into it adds no valid paths.
+            mze[stx, sty].NumValidPaths = 0;
 
             // Reaching the end cell counts one valid path and stops; the end cell is not explored
             // further.
