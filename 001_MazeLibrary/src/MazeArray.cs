@@ -178,6 +178,12 @@ namespace MazeLibrary
                     }
                 }
             mze = mp;
+            // A start or end that the new size leaves outside the grid is dropped, so it must be
+            // set again before ShowValidPath finds a route.
+            if ((startMaze != null) && ((startMaze.XLocation >= xsz) || (startMaze.YLocation >= ysz)))
+                startMaze = null;
+            if ((endMaze != null) && ((endMaze.XLocation >= xsz) || (endMaze.YLocation >= ysz)))
+                endMaze = null;
         }
 
         /// <summary>
@@ -778,7 +784,7 @@ namespace MazeLibrary
                         nm = mze[stx, sty - 1];
                         start.NumDeadEnds += nm.NumDeadEnds;
                         start.NumValidPaths += nm.NumValidPaths;
-                        start.NumLoopBacks += (nm.NumLoopBacks + 1);
+                        start.NumLoopBacks += nm.NumLoopBacks;
                     }
                     mze[stx, sty].UpPathUsed = true;
                 }
@@ -810,9 +816,7 @@ namespace MazeLibrary
                     nm = mze[stx - 1, sty];
                     if (nm.ThisPathUsed)
                     {
-                        // This increment goes to the array cell, not to start, so it is
-                        // overwritten when start is written back below.
-                        mze[stx, sty].NumLoopBacks++;
+                        start.NumLoopBacks++;
                     }
                     else
                         FindPaths((byte)(stx - 1), sty, enx, eny);
@@ -830,7 +834,7 @@ namespace MazeLibrary
                     nm = mze[stx + 1, sty];
                     if (nm.ThisPathUsed)
                     {
-                        mze[stx, sty].NumLoopBacks++;
+                        start.NumLoopBacks++;
                     }
                     else
                         FindPaths((byte)(stx + 1), sty, enx, eny);

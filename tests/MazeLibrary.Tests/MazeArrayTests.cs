@@ -201,6 +201,10 @@ namespace MazeLibrary.Tests
             m.XSize = 2;
             Assert.Equal(2, m.Maze.GetLength(0));
             Assert.True(m.Maze[0, 2].RightPathExists);
+
+            m.SetMazeStart(m.Maze[0, 8], false, false);
+            m.YSize = 3; // the start falls outside the grid and is dropped
+            Assert.Null(Assert.Single(m.ShowValidPath));
         }
 
         [Fact]
