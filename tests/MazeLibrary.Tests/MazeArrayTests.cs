@@ -52,7 +52,7 @@ namespace MazeLibrary.Tests
             while (!File.Exists(Path.Combine(root, "Maze.slnx")))
                 root = Path.GetDirectoryName(root);
             foreach (Match image in Regex.Matches(page, "src=\"([^\"]+)\""))
-                Assert.True(File.Exists(Path.Combine(root, "002_MazeTest", image.Groups[1].Value.Replace('\\', '/'))), image.Value);
+                Assert.True(File.Exists(Path.Combine(root, "MazeTest", image.Groups[1].Value.Replace('\\', '/'))), image.Value);
         }
 
         [Fact]
