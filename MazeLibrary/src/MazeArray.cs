@@ -72,7 +72,7 @@ namespace MazeLibrary
             }
         }
 
-        struct MazeElement1
+        struct MazeCell
         {
             public byte xlocation;
             public byte ylocation;
@@ -94,7 +94,7 @@ namespace MazeLibrary
             public int NumValidPaths;
             public int NumLoopBacks;
 
-            public MazeElement1(byte x, byte y)
+            public MazeCell(byte x, byte y)
             {
                 xlocation = x;
                 ylocation = y;
@@ -128,7 +128,7 @@ namespace MazeLibrary
         /// </summary>
         MazeElement[][] SolvedPaths;
         MazeElement[][] BadPaths;
-        MazeElement1[,] mze = new MazeElement1[1, 1];
+        MazeCell[,] mze = new MazeCell[1, 1];
         byte xsz = 9;
         byte ysz = 9;
         bool SolCalculated = false;
@@ -162,14 +162,14 @@ namespace MazeLibrary
             // over.
             byte xsize = (byte)(1 + mze.GetUpperBound(0));
             byte ysize = (byte)(1 + mze.GetUpperBound(1));
-            MazeElement1[,] mp = new MazeElement1[xsz,ysz];
+            MazeCell[,] mp = new MazeCell[xsz,ysz];
             for (byte i = 0; i < xsz; ++i)
                 for (byte j = 0; j < ysz; ++j)
                 {
                     if ((xsize <= i) || (ysize <= j))
-                        mp[i, j] = new MazeElement1(i, j);
+                        mp[i, j] = new MazeCell(i, j);
                     else if ((mze[i, j].xlocation != i) || (mze[i, j].ylocation != j))
-                        mp[i, j] = new MazeElement1(i, j);
+                        mp[i, j] = new MazeCell(i, j);
                     else
                     {
                         mp[i, j] = mze[i, j];
@@ -736,7 +736,7 @@ namespace MazeLibrary
 
         private void FindPaths(byte stx, byte sty, byte enx, byte eny)
         {
-            MazeElement1 start;
+            MazeCell start;
 
             // ThisPathUsed marks the cell as on the current route so the recursion cannot revisit
             // it; it is reset when this call returns, so a cell can be reached again along a
@@ -760,7 +760,7 @@ namespace MazeLibrary
                 return;
             }
             
-            MazeElement1 nm;
+            MazeCell nm;
             byte pathCount = 0;
             if (mze[stx, sty].upExists)
                 if (sty > 0)
