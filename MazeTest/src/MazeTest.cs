@@ -101,7 +101,7 @@ namespace MazeTest
             myMaze = MyMaze.Maze; // update the maze matrix with the new maze
 
             // We have now built all the rows and columns, now to evaluate valid paths
-            MazeArray.MazeElement[,] VaildMaze = MyMaze.ShowValidPath;
+            MazeArray.MazeElement[,] ValidMaze = MyMaze.ShowValidPath;
 
             Console.WriteLine("<html><h1> <center> Maze Layout </center> </h1>");
             Console.WriteLine("The following is the image from the original article<br>");
@@ -117,27 +117,27 @@ namespace MazeTest
                 {
                     // Each open side adds its own bit, so every combination maps to exactly one
                     // index from 0 to 15. For example, Down+Right = 2+8 = 10 gives "DownRight".
-                    byte ImageFilename = 0;
+                    byte ImageIndex = 0;
                     if (myMaze[x, y].UpPathExists)
                     {
-                        ImageFilename += 1;
+                        ImageIndex += 1;
                     } // there is a path, 
                     if (myMaze[x, y].DownPathExists)
                     {
-                        ImageFilename += 2;
+                        ImageIndex += 2;
                     } // there is a path, 
 
                     if (myMaze[x, y].LeftPathExists)
                     {
-                        ImageFilename += 4;
+                        ImageIndex += 4;
                     } // there is a path, 
 
                     if (myMaze[x, y].RightPathExists)
                     {
-                        ImageFilename += 8;
+                        ImageIndex += 8;
                     } // there is a path, 
 
-                    Console.WriteLine("<td><img src=\"MazeImages\\" + FilenamesArray[ImageFilename] + ".png\"></td>");
+                    Console.WriteLine("<td><img src=\"MazeImages\\" + FilenamesArray[ImageIndex] + ".png\"></td>");
 
                 } // for x
                 Console.WriteLine("</tr>");
@@ -146,49 +146,49 @@ namespace MazeTest
 
             // An upper bound of 1 in the first dimension is taken as the signal that ShowValidPath
             // could not build a valid maze.
-            if (VaildMaze.GetUpperBound(0) == 1)
+            if (ValidMaze.GetUpperBound(0) == 1)
                 Console.WriteLine("Failed to define a valid maze element");
             else
             {
                 Console.WriteLine("<br><br>The following shows a solved version of the maze. Every pathway leading to a solution is marked with \"S\" symbol in place of maze element<br><br>");
                 Console.WriteLine("<table border=\"0\" cellpadding=\"0\" cellspacing=\"0\">");
-                for (byte y = 0; y <= VaildMaze.GetUpperBound(1); y++)
+                for (byte y = 0; y <= ValidMaze.GetUpperBound(1); y++)
                 {
                     Console.Write("<tr>");
-                    for (byte x = 0; x <= VaildMaze.GetUpperBound(0); x++)
+                    for (byte x = 0; x <= ValidMaze.GetUpperBound(0); x++)
                     {
-                        byte ImageFilename = 0;
+                        byte ImageIndex = 0;
                         // This cell matches the end set at myMaze[8, 8] above, so the two
                         // coordinates must change together.
-                        if (VaildMaze[x, y].XLocation == 8 && VaildMaze[x, y].YLocation == 8)
+                        if (ValidMaze[x, y].XLocation == 8 && ValidMaze[x, y].YLocation == 8)
                         {
                             // Index 16 replaces the directional tile, so the end cell shows the
                             // solution symbol instead of its openings.
-                            ImageFilename = 16;  // maze element at the destination of a valid maze is flaged for Valid Solution
+                            ImageIndex = 16;  // maze element at the destination of a valid maze is flaged for Valid Solution
                         }
                         else
                         {
-                            if (VaildMaze[x, y].UpPathExists)
+                            if (ValidMaze[x, y].UpPathExists)
                             {
-                                ImageFilename += 1;
+                                ImageIndex += 1;
                             } // there is a path, 
-                            if (VaildMaze[x, y].DownPathExists)
+                            if (ValidMaze[x, y].DownPathExists)
                             {
-                                ImageFilename += 2;
-                            } // there is a path, 
-
-                            if (VaildMaze[x, y].LeftPathExists)
-                            {
-                                ImageFilename += 4;
+                                ImageIndex += 2;
                             } // there is a path, 
 
-                            if (VaildMaze[x, y].RightPathExists)
+                            if (ValidMaze[x, y].LeftPathExists)
                             {
-                                ImageFilename += 8;
+                                ImageIndex += 4;
+                            } // there is a path, 
+
+                            if (ValidMaze[x, y].RightPathExists)
+                            {
+                                ImageIndex += 8;
                             } // there is a path, 
                         }
 
-                        Console.WriteLine("<td><img src=\"MazeImages\\" + FilenamesArray[ImageFilename] + ".png\"></td>");
+                        Console.WriteLine("<td><img src=\"MazeImages\\" + FilenamesArray[ImageIndex] + ".png\"></td>");
 
                     } // for x
                     Console.WriteLine("</tr>");
@@ -245,27 +245,27 @@ namespace MazeTest
                 for (byte x = 0; x <= myMaze.GetUpperBound(0); x++)
                 {
 
-                    byte ImageFilename = 0;
+                    byte ImageIndex = 0;
                     if (myMaze[x, y].UpPathExists)
                     {
-                        ImageFilename += 1;
+                        ImageIndex += 1;
                     } // there is a path, 
                     if (myMaze[x, y].DownPathExists)
                     {
-                        ImageFilename += 2;
+                        ImageIndex += 2;
                     } // there is a path, 
 
                     if (myMaze[x, y].LeftPathExists)
                     {
-                        ImageFilename += 4;
+                        ImageIndex += 4;
                     } // there is a path, 
 
                     if (myMaze[x, y].RightPathExists)
                     {
-                        ImageFilename += 8;
+                        ImageIndex += 8;
                     } // there is a path, 
 
-                    Console.WriteLine("<td><img src=\"MazeImages\\" + FilenamesArray[ImageFilename] + ".png\"></td>");
+                    Console.WriteLine("<td><img src=\"MazeImages\\" + FilenamesArray[ImageIndex] + ".png\"></td>");
 
                 } // for x
                 Console.WriteLine("</tr>");
