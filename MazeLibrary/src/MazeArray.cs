@@ -403,17 +403,17 @@ namespace MazeLibrary
         /// <summary>
         /// Same rules as SetMazeStart, applied to the end cell and its own opening state.
         /// </summary>
-        public bool SetMazeEnd(MazeElement start, bool outside, bool vertical)
+        public bool SetMazeEnd(MazeElement end, bool outside, bool vertical)
         {
             byte x;
             byte y;
             bool edg;
             bool vert;
 
-            if (start == null)
+            if (end == null)
                 return false;
-            x = start.XLocation;
-            y = start.YLocation;
+            x = end.XLocation;
+            y = end.YLocation;
             if (x >= xsz)
                 return false;
             if (y >= ysz)
@@ -473,8 +473,8 @@ namespace MazeLibrary
                             mze[x, y].rpExists = false;
                     }
                 }
-            x = start.XLocation;
-            y = start.YLocation;
+            x = end.XLocation;
+            y = end.YLocation;
             if (outside)
             {
                 if (vert)
@@ -493,7 +493,7 @@ namespace MazeLibrary
                 }
             }
 
-            endMaze = start;
+            endMaze = end;
             endEdge = edg;
             endVertical = vert;
             return true;
