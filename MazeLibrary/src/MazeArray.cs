@@ -209,10 +209,7 @@ namespace MazeLibrary
                 // both endpoints the result is a 1x1 array holding null.
                 if(!SolCalculated)
                     if (!CalculatePaths())
-                    {
-                        MazeElement[,] mz1 = new MazeElement[1,1];
-                        return mz1;
-                    }
+                        return new MazeElement[1, 1];
                 
                 MazeElement[,] mz = new MazeElement[xsz, ysz];
                 for (byte i = 0; i < xsz; ++i)
@@ -695,12 +692,6 @@ namespace MazeLibrary
         /// </summary>
         private bool CalculatePaths()
         {
-            MazeElement start;
-            byte stx;
-            byte sty;
-            byte enx;
-            byte eny;
-
             if (startMaze == null)
                 return false;
             if (endMaze == null)
@@ -722,14 +713,7 @@ namespace MazeLibrary
                     mze[i, j].NumLoopBacks = 0;
                 }
 
-            start = startMaze;
-            stx = start.XLocation;
-            sty = start.YLocation;
-            start = endMaze;
-            enx = start.XLocation;
-            eny = start.YLocation;
-
-            FindPaths(stx, sty, enx, eny);
+            FindPaths(startMaze.XLocation, startMaze.YLocation, endMaze.XLocation, endMaze.YLocation);
             SolCalculated = true;
             return true;
         }
